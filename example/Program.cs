@@ -13,7 +13,8 @@ public record Scene (GunSelection Shop, GameObject[] ShopObjects, PrivacyPolicy 
 public static class Program
 {
 	static readonly string[] Keys = { "Gold", "Cash", "LockLevels", "FirstTime", "POLICY", "SelectedCar",
-		"Unlocked1", "Unlocked2", "Unlocked3", "Unlocked4", "Unlocked5" };
+		"Unlocked1", "Unlocked2", "Unlocked3", "Unlocked4", "Unlocked5",
+		"isGun1", "isGun2", "isGun3", "isGun4", "isGun5" };
 
 	public static void Main (string[] args)
 	{

@@ -6,6 +6,6 @@ public class DollarRotation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The z angle sweeps from 0 to 50 degrees and back, at rotSpeed degrees per second.
-		transform.rotation = Quaternion.Euler (transform.rotation.x, transform.rotation.y, Mathf.PingPong(Time.time * rotSpeed,50));
+		transform.rotation = Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, Mathf.PingPong(Time.time * rotSpeed,50));
 	}
 }

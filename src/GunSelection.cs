@@ -56,10 +56,11 @@ public class GunSelection : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		isGun1 = false;
-		isGun2 = false;
-		isGun3 = false;
-		isGun4 = false;
+		isGun1 = PlayerPrefs.GetInt("isGun1") == 1;
+		isGun2 = PlayerPrefs.GetInt("isGun2") == 1;
+		isGun3 = PlayerPrefs.GetInt("isGun3") == 1;
+		isGun4 = PlayerPrefs.GetInt("isGun4") == 1;
+		isGun5 = PlayerPrefs.GetInt("isGun5") == 1;
 		Time.timeScale = 1;
 		cashDialog.SetActive(false);
 		noAdsDia.SetActive(false);
@@ -92,6 +93,7 @@ public class GunSelection : MonoBehaviour {
 
 		// A gun counts as unlocked when the "Unlocked" + i key holds i itself. For index 0 the
 		// unset default 0 already matches, so gun 0 always reads as unlocked.
+		currCarPrice = prices [i];
 		if (currCarPrice == 0 || PlayerPrefs.GetInt ("Unlocked" + i) == i) {
 			price.text = " ".ToString ();
 			price2.text = " ".ToString ();
@@ -100,7 +102,6 @@ public class GunSelection : MonoBehaviour {
 			price2.text = "Unlock At".ToString ();
 			price.text = currCarPrice.ToString()+" Cash";
 		}
-		currCarPrice = prices [i];
 
 		if (currCarPrice == 0 || PlayerPrefs.GetInt ("Unlocked" + i) == i) {
 			lockBtn.SetActive (false);
@@ -189,10 +190,12 @@ PlayerPrefs.SetInt("unlockedLevels",0);
 		
 
 		i = j;
-		if (j == 0) {
+		// Gun 0 and each bought gun show equip in place of the buy buttons.
+		if (j == 0 || (j == 1 && isGun1) || (j == 2 && isGun2) || (j == 3 && isGun3) || (j == 4 && isGun4) || (j == 5 && isGun5)) {
 
 
 			equip1.SetActive(true);
+			lockBtn.SetActive(false);
 			buy1.SetActive(false);
 			buy2.SetActive(false);
             buy3.SetActive(false);
@@ -202,8 +205,7 @@ PlayerPrefs.SetInt("unlockedLevels",0);
 		}
 
 		if (j == 1 ) {
-			// The isGun flags live only on this component and are never written to PlayerPrefs.
-			// Start clears isGun1 to isGun4, so they last for this visit only.
+			// The BuyGun methods save the isGun flags under their own names, and Start reads them back.
 			if(isGun1 == false){
 			equip1.SetActive(false);
 			lockBtn.SetActive(true);
@@ -294,6 +296,7 @@ PlayerPrefs.SetInt("unlockedLevels",0);
 			equip1.SetActive(true);
 			lockBtn.SetActive(false);
 			isGun1 = true;
+			PlayerPrefs.SetInt("isGun1", 1);
 
 
 		} else {
@@ -308,6 +311,7 @@ PlayerPrefs.SetInt("unlockedLevels",0);
 			equip1.SetActive(true);
 			lockBtn.SetActive(false);
 			isGun2 = true;
+			PlayerPrefs.SetInt("isGun2", 1);
 
 
 		} else {
@@ -322,6 +326,7 @@ PlayerPrefs.SetInt("unlockedLevels",0);
 			equip1.SetActive(true);
 			lockBtn.SetActive(false);
 			isGun3 = true;
+			PlayerPrefs.SetInt("isGun3", 1);
 
 
 		} else {
@@ -338,6 +343,7 @@ PlayerPrefs.SetInt("unlockedLevels",0);
             equip1.SetActive(true);
             lockBtn.SetActive(false);
             isGun4 = true;
+            PlayerPrefs.SetInt("isGun4", 1);
 
 
         }
@@ -356,6 +362,7 @@ PlayerPrefs.SetInt("unlockedLevels",0);
             equip1.SetActive(true);
             lockBtn.SetActive(false);
             isGun5 = true;
+            PlayerPrefs.SetInt("isGun5", 1);
 
 
         }

@@ -161,6 +161,10 @@ public class GameTests
 		var s = Program.Run ("Cash=" + cost, "ActiveCras:" + gun, "BuyGun" + gun);
 		Assert.Equal (0, PlayerPrefs.GetInt ("Cash"));
 		Assert.Equal ($"gun{gun} gunsSpecs{gun} gunlight{gun} unlockbtn equip1 equip2 equip3 equip4 equip5 selectbtn", Shown (s));
+		// The shop opened again keeps the gun bought, also after browsing to another gun and back.
+		s = Program.Run ("ActiveCras:" + gun, "ActiveCras:" + (gun % 5 + 1), "ActiveCras:" + gun);
+		Assert.Equal ($"gun{gun} gunsSpecs{gun} gunlight{gun} unlockbtn equip1 equip2 equip3 equip4 equip5 selectbtn", Shown (s));
+		PlayerPrefs.DeleteAll ();
 		s = Program.Run ("Cash=" + (cost - 1), "ActiveCras:" + gun, "ShowStore", "BuyGun" + gun);
 		Assert.Equal (cost - 1, PlayerPrefs.GetInt ("Cash"));
 		Assert.Equal ($"gunsSpecs{gun} gunlight{gun} unlockbtn lockBtn buy{gun} equip2 equip3 equip4 equip5 selectbtn cashDialog", Shown (s));

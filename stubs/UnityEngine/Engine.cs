@@ -75,6 +75,17 @@ namespace UnityEngine
 		public Quaternion rotation = new Quaternion (0, 0, 0, 1);
 
 		public Vector3 forward { get { return rotation * new Vector3 (0, 0, 1); } }
+
+		// The rotation's angles in degrees, 0 to 360, undoing Quaternion.Euler's order: z, then x, then y.
+		public Vector3 eulerAngles {
+			get {
+				var q = rotation;
+				float x = MathF.Asin (Math.Clamp (2 * (q.w * q.x - q.y * q.z), -1, 1));
+				float y = MathF.Atan2 (2 * (q.w * q.y + q.x * q.z), 1 - 2 * (q.x * q.x + q.y * q.y));
+				float z = MathF.Atan2 (2 * (q.w * q.z + q.x * q.y), 1 - 2 * (q.x * q.x + q.z * q.z));
+				return new Vector3 (Mathf.Repeat (x * 180 / MathF.PI, 360), Mathf.Repeat (y * 180 / MathF.PI, 360), Mathf.Repeat (z * 180 / MathF.PI, 360));
+			}
+		}
 	}
 
 	public class Behaviour : Component
