@@ -29,7 +29,7 @@ public class GunSelection : MonoBehaviour {
 	public GameObject equip3;
 	public GameObject equip4;
 	public GameObject equip5;
-	int currCarPrice;
+	int currGunPrice;
 	public Text price;
 	public Text price2;
 	public Text gold;
@@ -93,17 +93,17 @@ public class GunSelection : MonoBehaviour {
 
 		// A gun counts as unlocked when the "Unlocked" + i key holds i itself. For index 0 the
 		// unset default 0 already matches, so gun 0 always reads as unlocked.
-		currCarPrice = prices [i];
-		if (currCarPrice == 0 || PlayerPrefs.GetInt ("Unlocked" + i) == i) {
+		currGunPrice = prices [i];
+		if (currGunPrice == 0 || PlayerPrefs.GetInt ("Unlocked" + i) == i) {
 			price.text = " ".ToString ();
 			price2.text = " ".ToString ();
 		}
 		else {
 			price2.text = "Unlock At".ToString ();
-			price.text = currCarPrice.ToString()+" Cash";
+			price.text = currGunPrice.ToString()+" Cash";
 		}
 
-		if (currCarPrice == 0 || PlayerPrefs.GetInt ("Unlocked" + i) == i) {
+		if (currGunPrice == 0 || PlayerPrefs.GetInt ("Unlocked" + i) == i) {
 			lockBtn.SetActive (false);
 			selectbtn.SetActive (true);
 		}
@@ -117,10 +117,10 @@ public class GunSelection : MonoBehaviour {
 	}
 
 	public void Unlock(){
-		// This unlock path is paid in Gold and priced from prices[i] via currCarPrice. The BuyGun
+		// This unlock path is paid in Gold and priced from prices[i] via currGunPrice. The BuyGun
 		// methods below spend Cash instead.
-		if (PlayerPrefs.GetInt ("Gold") >= currCarPrice) {
-			PlayerPrefs.SetInt ("Gold" , PlayerPrefs.GetInt ("Gold") - currCarPrice);
+		if (PlayerPrefs.GetInt ("Gold") >= currGunPrice) {
+			PlayerPrefs.SetInt ("Gold" , PlayerPrefs.GetInt ("Gold") - currGunPrice);
 			// Stores the index as the marker, because Update compares the saved value against i.
 			PlayerPrefs.SetInt ("Unlocked" + i, i);
 
