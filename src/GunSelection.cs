@@ -155,20 +155,20 @@ PlayerPrefs.SetInt("unlockedLevels",0);
 		Application.LoadLevel ("Main Menu");
 	}
 	/// <summary>
-	/// The argument a is a build index. The loading panel and bar are shown before the load starts
+	/// The loading panel and bar are shown before the load starts
 	/// so they appear from the first frame.
 	/// </summary>
-	public void LoadTheLevel(int a){
+	public void LoadTheLevel(int buildIndex){
 
 		loadingScreenBG.gameObject.SetActive(true);
 		fillImage.gameObject.SetActive(true);
-		StartCoroutine (LoadLevelWithRealProgressBar (a));
+		StartCoroutine (LoadLevelWithRealProgressBar (buildIndex));
 
 	}
 
 	//this is a coroutine for laoding the level with real progress bar
-	IEnumerator LoadLevelWithRealProgressBar(int a){
-		ao = SceneManager.LoadSceneAsync(a); //LoadSceneAsync is a modern way to load scene. Though Application.LoadLevel is old one, but it still works!
+	IEnumerator LoadLevelWithRealProgressBar(int buildIndex){
+		ao = SceneManager.LoadSceneAsync(buildIndex); //LoadSceneAsync is a modern way to load scene. Though Application.LoadLevel is old one, but it still works!
 		ao.allowSceneActivation = true; //a boolean to indicate when the game
 										//will be ready to switch from current level to the new scene(true->go to the nextscene atonce)
 
