@@ -95,11 +95,11 @@ public class GunSelection : MonoBehaviour {
 		// unset default 0 already matches, so gun 0 always reads as unlocked.
 		currGunPrice = prices [i];
 		if (currGunPrice == 0 || PlayerPrefs.GetInt ("Unlocked" + i) == i) {
-			price.text = " ".ToString ();
-			price2.text = " ".ToString ();
+			price.text = " ";
+			price2.text = " ";
 		}
 		else {
-			price2.text = "Unlock At".ToString ();
+			price2.text = "Unlock At";
 			price.text = currGunPrice.ToString()+" Cash";
 		}
 
@@ -160,7 +160,7 @@ PlayerPrefs.SetInt("unlockedLevels",0);
 	/// </summary>
 	public void LoadTheLevel(int buildIndex){
 
-		loadingScreenBG.gameObject.SetActive(true);
+		loadingScreenBG.SetActive(true);
 		fillImage.gameObject.SetActive(true);
 		StartCoroutine (LoadLevelWithRealProgressBar (buildIndex));
 

@@ -32,8 +32,6 @@ namespace UnityEngine
 			PlayerLoop.scene.Add (this);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		public void SetActive (bool value)
 		{
 			activeSelf = value;

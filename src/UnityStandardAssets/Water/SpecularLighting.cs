@@ -27,7 +27,7 @@ namespace UnityStandardAssets.Water
 			// Passes the light's forward direction to the water material, and skips this when
 			// either the light or the material is missing.
 			if (specularLight && m_WaterBase.sharedMaterial) {
-				m_WaterBase.sharedMaterial.SetVector ("_WorldLightDir", specularLight.transform.forward);
+				m_WaterBase.sharedMaterial.SetVector ("_WorldLightDir", specularLight.forward);
 			}
 		}
 	}
