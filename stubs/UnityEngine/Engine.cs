@@ -81,7 +81,8 @@ namespace UnityEngine
 				float x = MathF.Asin (Math.Clamp (2 * (q.w * q.x - q.y * q.z), -1, 1));
 				float y = MathF.Atan2 (2 * (q.w * q.y + q.x * q.z), 1 - 2 * (q.x * q.x + q.y * q.y));
 				float z = MathF.Atan2 (2 * (q.w * q.z + q.x * q.y), 1 - 2 * (q.x * q.x + q.z * q.z));
-				return new Vector3 (Mathf.Repeat (x * 180 / MathF.PI, 360), Mathf.Repeat (y * 180 / MathF.PI, 360), Mathf.Repeat (z * 180 / MathF.PI, 360));
+				static float Degrees (float radians) => Mathf.Repeat (radians * 180 / MathF.PI, 360);
+				return new Vector3 (Degrees (x), Degrees (y), Degrees (z));
 			}
 		}
 	}
