@@ -158,12 +158,13 @@ public class GameTests
 	[InlineData (5, 4000)]
 	public void BuyingAGunSpendsItsCostOrOpensTheCashDialog (int gun, int cost)
 	{
+		var bought = $"gun{gun} gunsSpecs{gun} gunlight{gun} unlockbtn equip1 equip2 equip3 equip4 equip5 selectbtn";
 		var s = Program.Run ("Cash=" + cost, "ActiveCras:" + gun, "BuyGun" + gun);
 		Assert.Equal (0, PlayerPrefs.GetInt ("Cash"));
-		Assert.Equal ($"gun{gun} gunsSpecs{gun} gunlight{gun} unlockbtn equip1 equip2 equip3 equip4 equip5 selectbtn", Shown (s));
+		Assert.Equal (bought, Shown (s));
 		// The shop opened again keeps the gun bought, also after browsing to another gun and back.
 		s = Program.Run ("ActiveCras:" + gun, "ActiveCras:" + (gun % 5 + 1), "ActiveCras:" + gun);
-		Assert.Equal ($"gun{gun} gunsSpecs{gun} gunlight{gun} unlockbtn equip1 equip2 equip3 equip4 equip5 selectbtn", Shown (s));
+		Assert.Equal (bought, Shown (s));
 		PlayerPrefs.DeleteAll ();
 		s = Program.Run ("Cash=" + (cost - 1), "ActiveCras:" + gun, "ShowStore", "BuyGun" + gun);
 		Assert.Equal (cost - 1, PlayerPrefs.GetInt ("Cash"));
